@@ -1,0 +1,7 @@
+namespace BRIRIVEL.Event
+{
+    /// <summary>
+    /// Handler taking one bool value.
+    /// </summary>
+    public delegate void BoolEvent(bool eventData);
+}

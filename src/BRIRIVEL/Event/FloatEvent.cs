@@ -1,0 +1,7 @@
+namespace BRIRIVEL.Event
+{
+    /// <summary>
+    /// Handler taking one float value.
+    /// </summary>
+    public delegate void FloatEvent(float eventData);
+}
