@@ -55,6 +55,10 @@ namespace nano_beam_core
             (double elastic_modulus, double poisson_ratio, double thermal_expansion_coefficient)
         {
             single_layer_distributed_load_.set_material_1(elastic_modulus, poisson_ratio, thermal_expansion_coefficient);
+            // The beam and load of test_of_single_material_uniform_distribution_load.
+            SingleDistributedLoad single_layer = (SingleDistributedLoad)single_layer_distributed_load_;
+            single_layer.set_beam_properties(35e3, 0.2e3, 100.0e3);
+            single_layer.set_load(-0.01);
             // Rebuilds the bench so the new material is used.
             single_layer_distributed_load_.initialize();
         }

@@ -43,8 +43,8 @@ namespace BRIRIVEL.Deflection.UI
         public void HandleDragEnd()
         {
             DegreeText.DOFade(1f, 0.5f);
-            // Sends the target in degrees, already converted from the knob value.
-            m_Delegate?.UpdateTargetHeatDegree(DeflectionController.HeatValueToDegree(m_TargetValue));
+            // Sends the knob value, the heat value that the delegate converts into degrees.
+            m_Delegate?.UpdateTargetHeatDegree(m_TargetValue);
         }
 
         public void UpdateNowDegreeText(float d)

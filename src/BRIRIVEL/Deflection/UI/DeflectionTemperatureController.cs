@@ -12,7 +12,7 @@ namespace BRIRIVEL.Deflection.UI{
 
 		public void Init(IDeflectionInteractItemDelegate d,float lastValue){
 			m_Delegate = d;
-			// The starting target is lastValue clamped to 0..100.
+			// lastValue is the saved target on the 0..100 scale, clamped to it.
 			UpdateValueText(lastValue);
 		}
 

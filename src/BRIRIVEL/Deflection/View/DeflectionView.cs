@@ -46,6 +46,7 @@ namespace BRIRIVEL.Deflection.View
         [Header("degree")]
         public DeflectionTemperatureController TemperatureController;
         public DeflectionHeatBehaviour HeatBehaviour;
+        public DeflectionDegreeKnob DegreeKnob;
 
         public DeflectionDebugView DebugView;
 
@@ -149,7 +150,10 @@ namespace BRIRIVEL.Deflection.View
             m_MirrorItem.Init(this, DeflectionDefaultManager.Instance.GetMirrorTransform());
             m_PSDItem.Init(this, DeflectionDefaultManager.Instance.GetPSDTransform());
             SetForceController.Init(this);
-            TemperatureController.Init(this, lastValue);
+            // The saved heat value is a target of 0..100 divided by 1000.
+            TemperatureController.Init(this, lastValue * 1000);
+            DegreeKnob.Init(this);
+            DegreeKnob.UpdateValue(lastValue);
             m_Laser.Init(this);
             SampleView.Init(this);
 
@@ -221,6 +225,7 @@ namespace BRIRIVEL.Deflection.View
             // Celsius to Kelvin by adding 273.
             UpdateResult(m_NanoBeamInterface.update_new_two_layers(m_BeamPoint * 100 * 1000, d + 273));
             TemperatureController.UpdateDegreeText(d);
+            DegreeKnob.UpdateNowDegreeText(d);
             UpdateLaser();
         }
 

@@ -103,7 +103,7 @@ namespace BRIRIVEL.Diffraction.Controller
         {
             // Off or no laser clears the image. When on, the image is set only once the sprites
             // for the current laser have loaded.
-            if (!m_Model.IsOn || m_Model.LaserType == DiffractionLaserType.NONE)
+            if (!m_Model.IsOn || m_Model.LaserType == DiffractionLaserType.None)
             {
                 m_View.ResetExperimentImage();
             } else

@@ -1,0 +1,8 @@
+namespace BRIRIVEL
+{
+    public enum BRIRIVELDisplayUnit
+    {
+        CM,
+        MM,
+    }
+}
