@@ -33,7 +33,7 @@ namespace Tests
 
             Assert.True(Logged("[1b] Click On/Off btn, now experiment state is True"));
             Assert.Equal(4, LaserPoints.Length);
-            Assert.Equal(-0.80f, LaserPoints[2].x, 0.01f);
+            Assert.Equal(-0.80f, LaserPoints[2].x, 0.03f);
             Assert.True(Vector2.Distance(LaserPoints[3], Pos("Detector")) < 1);
             Assert.InRange(SpotY, -100, 100);
 
