@@ -112,8 +112,6 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
 
         public object Result { get; protected set; }
 
-        public bool IsDone { get; private set; }
-
         public event Action<AsyncOperationHandle> Completed
         {
             add => m_Completed += value;
@@ -123,7 +121,6 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
         internal virtual void Complete(object result)
         {
             Result = result;
-            IsDone = true;
             m_Completed?.Invoke(this);
         }
     }
