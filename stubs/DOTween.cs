@@ -20,17 +20,11 @@ namespace DG.Tweening
 
         internal bool IsDone => m_Killed || m_Elapsed >= m_Duration;
 
+        /// <summary>
+        /// Stops the tween where it is; the scripts only kill without completing.
+        /// </summary>
         public void Kill(bool complete = false)
         {
-            if (m_Killed)
-            {
-                return;
-            }
-            if (complete)
-            {
-                m_Apply(1);
-                m_OnComplete?.Invoke();
-            }
             m_Killed = true;
         }
 
