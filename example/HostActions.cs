@@ -30,7 +30,7 @@ namespace Example
                     break;
                 case "click":
                     var btn = Find(w[1]).GetComponent<Button>();
-                    if (btn.interactable)
+                    if (btn.gameObject.activeInHierarchy && btn.IsInteractable())
                     {
                         btn.onClick.Invoke();
                     }

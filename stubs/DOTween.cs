@@ -1,5 +1,6 @@
 // Stand-in for DOTween: each tween moves its value linearly over its duration as the host's frames
-// pass (a shake moves at random around its start and ends there), then calls OnComplete.
+// pass (a shake moves at random around its start and ends there), then calls OnComplete. A tween
+// made on a target is killed once that target is destroyed, as DOTween's safe mode does.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -13,6 +14,7 @@ namespace DG.Tweening
         internal float m_Elapsed;
         internal bool m_Killed;
         internal bool m_Started;
+        internal UnityEngine.Object m_Target;
         internal Action<float> m_Apply = _ => { };
         internal Action m_OnStart = () => { };
         private Action m_OnUpdate;
@@ -106,6 +108,10 @@ namespace DG.Tweening
         {
             foreach (var t in s_Active.ToArray())
             {
+                if (t.m_Target is UnityEngine.Object target && !target)
+                {
+                    t.m_Killed = true;
+                }
                 if (!t.m_Killed)
                 {
                     t.Advance(dt);
@@ -137,9 +143,9 @@ namespace DG.Tweening
         /// <summary>
         /// A tween of duration seconds from the value read when it starts to the end value.
         /// </summary>
-        private static Tweener To(float duration, Func<float> get, Action<float> set, float end)
+        private static Tweener To(UnityEngine.Object target, float duration, Func<float> get, Action<float> set, float end)
         {
-            var t = new Tweener { m_Duration = duration };
+            var t = new Tweener { m_Duration = duration, m_Target = target };
             var from = 0f;
             t.m_OnStart = () => from = get();
             t.m_Apply = k => set(from + (end - from) * k);
@@ -147,17 +153,17 @@ namespace DG.Tweening
         }
 
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
-            => To(duration, () => target.alpha, v => target.alpha = v, endValue);
+            => To(target, duration, () => target.alpha, v => target.alpha = v, endValue);
 
         public static Tweener DOFade(this Graphic target, float endValue, float duration)
-            => To(duration, () => target.color.a, v => target.color = new Color(target.color.r, target.color.g, target.color.b, v), endValue);
+            => To(target, duration, () => target.color.a, v => target.color = new Color(target.color.r, target.color.g, target.color.b, v), endValue);
 
         public static Tweener DOFillAmount(this Image target, float endValue, float duration)
-            => To(duration, () => target.fillAmount, v => target.fillAmount = v, endValue);
+            => To(target, duration, () => target.fillAmount, v => target.fillAmount = v, endValue);
 
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
-            var t = new Tweener { m_Duration = duration };
+            var t = new Tweener { m_Duration = duration, m_Target = target };
             var from = Vector3.zero;
             t.m_OnStart = () => from = target.position;
             t.m_Apply = k => target.position = from + (endValue - from) * k;
@@ -174,7 +180,7 @@ namespace DG.Tweening
         public static Tweener DOShakeAnchorPos(this RectTransform target, float duration, Vector2 strength, int vibrato = 10,
             float randomness = 90, bool snapping = false, bool fadeOut = true)
         {
-            var t = new Tweener { m_Duration = duration };
+            var t = new Tweener { m_Duration = duration, m_Target = target };
             var from = Vector2.zero;
             var step = -1;
             t.m_OnStart = () => from = target.anchoredPosition;

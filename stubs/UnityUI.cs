@@ -31,6 +31,21 @@ namespace UnityEngine.UI
     {
         public bool interactable = true;
         public UnityEvent onClick = new UnityEvent();
+
+        /// <summary>
+        /// As Unity's Selectable: its own flag, and no CanvasGroup above it that is not interactable.
+        /// </summary>
+        public bool IsInteractable()
+        {
+            for (var t = transform; t != null; t = t.parent)
+            {
+                if (t.GetComponent<CanvasGroup>() is CanvasGroup g && !g.interactable)
+                {
+                    return false;
+                }
+            }
+            return interactable;
+        }
     }
 
     public class InputField : Behaviour

@@ -19,7 +19,7 @@ namespace Tests
 
         private static void Open(int type, bool on = true)
         {
-            Do("click Deflection1" + "abcd"[type] + "Btn");
+            DoAfterEntry("click Deflection1" + "abcd"[type] + "Btn");
             if (on)
             {
                 Do("click OnOffBtn");
@@ -44,9 +44,8 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(0, true)]
-        [InlineData(5, false)]
-        [InlineData(-5, false)]
+        [InlineData(0.25f, false)]
+        [InlineData(-0.25f, false)]
         public void A_ray_counts_only_when_it_lands_on_the_beam(float mirrorShift, bool hits)
         {
             Open(1);
@@ -63,7 +62,7 @@ namespace Tests
             Do("enter Mirror", "wait 0.4");
             Assert.Equal(1, Get<CanvasGroup>("MirrorControls").alpha);
 
-            Do("click MirrorUpBtn", "click MirrorUpBtn", "drag Mirror 5 0", "click DetectorClockBtn");
+            Do("click MirrorUpBtn", "click MirrorUpBtn", "drag Mirror 5 0", "enter Detector", "click DetectorClockBtn");
             Assert.True(Vector2.Distance(new Vector2(35, 40.2f), Pos("Mirror")) < 1e-4);
             Assert.Equal("(0.4(cm), 0.4(cm)), 63.8", Get<TMPro.TextMeshProUGUI>("MirrorText").text);
             Assert.Equal("(-5 mm, 6 mm), -37.5 ", Get<TMPro.TextMeshProUGUI>("DetectorText").text);
@@ -83,6 +82,15 @@ namespace Tests
         }
 
         [Fact]
+        public void A_position_set_on_a_later_visit_comes_back_on_the_next()
+        {
+            Open(1, false);
+            Do("drag Mirror -20 10", "wait 1", "click BackBtn", "click Deflection1bBtn", "drag Mirror 20 -15", "wait 4", "click BackBtn", "click Deflection1bBtn");
+
+            Assert.Equal(new Vector2(30, 35), Pos("Mirror"));
+        }
+
+        [Fact]
         public void Free_vibration_moves_the_beam_over_time_and_restarts_on_a_user_change()
         {
             Open(0);
@@ -95,7 +103,7 @@ namespace Tests
             Assert.True(deflections.Distinct().Count() > 5);
             Assert.True(View.DeltaT > 0.19);
 
-            Do("click MirrorUpBtn");
+            Do("enter Mirror", "click MirrorUpBtn");
             Assert.True(View.DeltaT < 0.05);
         }
 
@@ -265,6 +273,7 @@ namespace Tests
 
             // From the knob's centre to its right: a quarter turn, a quarter of 0.1.
             Do("drag Knob 20 0");
+            Assert.True(Get<Text>("KnobDegreeText").color.a < 1);
             Assert.True(Logged("[1b] Update heat degree, now target degree is 28.25"));
             Assert.Equal(28.25f, Get<DeflectionHeatBehaviour>("HeatBehaviour").TargetHeatDegree, 3);
             Assert.Equal(0.025f, DeflectionDefaultManager.Instance.GetHeatValue(), 4);

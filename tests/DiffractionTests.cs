@@ -17,13 +17,13 @@ namespace Tests
         /// </summary>
         private static void Mount()
         {
-            Do("click DiffractionBtn", "drag LaserItem 100 -160", "wait 1");
+            DoAfterEntry("click DiffractionBtn", "drag LaserItem 100 -160", "wait 1");
         }
 
         [Fact]
         public void A_laser_dragged_onto_the_slot_is_mounted_and_its_sprites_load()
         {
-            Do("click DiffractionBtn");
+            DoAfterEntry("click DiffractionBtn");
             var lasers = Obj("LaserList").transform;
             Assert.Equal(new[] { "351nm", "488nm", "514nm", "632.8nm", "914nm", "1152nm", "1444nm" },
                 Enumerable.Range(0, lasers.childCount).Select(i => lasers.GetChild(i).GetComponent<DiffractionLaserItem>().Text.text));
@@ -54,7 +54,7 @@ namespace Tests
         [Fact]
         public void A_laser_dropped_off_the_slot_goes_back()
         {
-            Do("click DiffractionBtn", "drag LaserItem 50 -50", "wait 1");
+            DoAfterEntry("click DiffractionBtn", "drag LaserItem 50 -50", "wait 1");
 
             Assert.Equal(new Vector2(-400, -40), Pos("LaserItem"));
             Assert.False(Logged("[2b] Set laser A"));
@@ -63,7 +63,7 @@ namespace Tests
         [Fact]
         public void The_light_shows_the_pattern_and_its_gray_twin_and_off_shows_black()
         {
-            Do("click DiffractionBtn", "press DiffractionView HandleToggleExperimentIsOn");
+            DoAfterEntry("click DiffractionBtn", "press DiffractionView HandleToggleExperimentIsOn");
             Assert.True(Logged("[2b] Click On/Off btn, but not set laser, so experiment state is still False"));
 
             Do("drag LaserItem 100 -160", "wait 1", "click OnOffBtn", "wait 0.6");
@@ -131,7 +131,7 @@ namespace Tests
         [Fact]
         public void The_image_and_debug_panels_toggle()
         {
-            Do("click DiffractionBtn", "click ImageToggleBtn", "click DebugBtn");
+            DoAfterEntry("click DiffractionBtn", "click ImageToggleBtn", "click DebugBtn");
             Assert.False(Obj("ImagePanel").activeSelf);
             Assert.True(Obj("DebugPanel").activeSelf);
 
@@ -143,7 +143,7 @@ namespace Tests
         [Fact]
         public void The_sample_moves_by_steps_long_presses_and_typed_positions()
         {
-            Do("click Diffraction0Btn", "drag Laser632 100 40", "wait 1", "click OnOffBtn");
+            DoAfterEntry("click Diffraction0Btn", "drag Laser632 100 40", "wait 1", "click OnOffBtn");
             Assert.Equal("632.8nm-50cm-900um-900um", Sprite("ExperimentImage"));
 
             Do("type PosXField 3900", "type PosYField -2700", "click SetBtn");
@@ -171,7 +171,7 @@ namespace Tests
         [Fact]
         public void The_movable_sample_bench_mounts_lights_and_reads_as_the_other()
         {
-            Do("click Diffraction0Btn", "click OnOffBtn");
+            DoAfterEntry("click Diffraction0Btn", "click OnOffBtn");
             Assert.False(Get<Button>("OnOffBtn").interactable);
 
             Do("drag Laser632 100 40", "wait 1");

@@ -41,6 +41,15 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// The participant entry, then the actions, as a user opens a scene from the selection.
+        /// </summary>
+        protected static void DoAfterEntry(params string[] actions)
+        {
+            Do("type CountryField TW", "type NameField Amy", "click NextBtn");
+            Do(actions);
+        }
+
         protected static GameObject Obj(string name) => HostActions.Find(name);
 
         protected static T Get<T>(string name) => Obj(name).GetComponent<T>();

@@ -1,3 +1,4 @@
+using System.IO;
 using BRIRIVEL;
 using BRIRIVEL.Deflection.Manager;
 using UnityEngine;
@@ -39,7 +40,7 @@ namespace Tests
         [InlineData("Deflection1dBtn", "scene_deflection-1b", "1b", 3)]
         public void Each_selection_button_loads_its_scene(string button, string scene, string tag, int deflectionType)
         {
-            Do("click " + button);
+            DoAfterEntry("click " + button);
 
             Assert.Equal(tag, BRIRIVELConst.GetSceneTag());
             Assert.True(Logged(" [0] Select secene : " + scene));
@@ -55,7 +56,7 @@ namespace Tests
         [Fact]
         public void Back_logs_the_separator_and_shows_the_selection_at_once()
         {
-            Do("type CountryField TW", "type NameField Amy", "click NextBtn", "click DiffractionBtn", "click BackBtn");
+            DoAfterEntry("click DiffractionBtn", "click BackBtn");
 
             Assert.True(Logged("[2b] Leave scene"));
             Assert.True(Logged(" --------------------------------------------------"));
@@ -68,10 +69,10 @@ namespace Tests
         [Fact]
         public void Clear_deletes_every_saved_value()
         {
-            Do("type CountryField TW", "type NameField Amy", "click NextBtn", "click DiffractionBtn", "click BackBtn", "click ClearBtn");
+            DoAfterEntry("click Deflection1bBtn", "drag Mirror 20 -15", "click BackBtn", "click ClearBtn");
 
             Assert.Equal("", BRIRIVELConst.GetUser());
-            Assert.Equal("", BRIRIVELConst.GetSceneTag());
+            Assert.Empty(File.ReadAllLines(PlayerPrefs.FilePath));
         }
 
         [Fact]
