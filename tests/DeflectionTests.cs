@@ -34,6 +34,7 @@ namespace Tests
             Assert.True(Logged("[1b] Click On/Off btn, now experiment state is True"));
             Assert.Equal(4, LaserPoints.Length);
             Assert.Equal(-0.80f, LaserPoints[2].x, 0.03f);
+            Assert.Equal(80f, float.Parse(Text("DebugPText").Split(':')[1]), 3f);
             Assert.True(Vector2.Distance(LaserPoints[3], Pos("Detector")) < 1);
             Assert.InRange(SpotY, -100, 100);
 
@@ -215,14 +216,14 @@ namespace Tests
         [InlineData(0, "280 0.3 0.8 35 0.2 100", "FieldL", "100")]
         [InlineData(2, "280 0.3 0.8 78 0.4 14.2", "FieldM23", "14.2")]
         [InlineData(3, "280 0.3 0.8 78 0.4 14.2 1.0 0.79 1.26 100 80 150 0.7", "FieldSD", "0.7")]
-        public void Each_type_keeps_its_own_parameters_and_only_types_1_to_3_save(int type, string saved, string field, string shown)
+        public void Each_type_keeps_and_saves_its_own_parameters(int type, string saved, string field, string shown)
         {
             Open(type, false);
             Assert.Equal(shown, Get<TMPro.TMP_InputField>(field).text);
 
             Do("click SettingToggleBtn", "type FieldM11 300", "click SettingApplyBtn");
 
-            Assert.Equal(type == 0 ? saved : "300" + saved.Substring(3), DeflectionDefaultManager.Instance.GetDeflectionParam());
+            Assert.Equal("300" + saved.Substring(3), DeflectionDefaultManager.Instance.GetDeflectionParam());
             DeflectionDefaultManager.Instance.UpdateDeflectionType(1);
             Assert.Equal("280 0.3 0.8 35 0.2 100", DeflectionDefaultManager.Instance.GetDeflectionParam());
         }
@@ -284,16 +285,17 @@ namespace Tests
         }
 
         [Fact]
-        public void The_debug_plot_places_dots_left_to_right_and_clears_them()
+        public void Each_new_deflection_adds_a_dot_and_switching_clears_them()
         {
-            Open(1, false);
-            Do("press DebugPlot AddDot 1.5", "press DebugPlot AddDot 2");
+            Open(1);
+            Do("drag ForceItem 200 0");
 
             var plot = Obj("DebugPlot").transform;
-            Assert.Equal(2, plot.childCount);
-            Assert.Equal(new Vector2(5, 20), ((RectTransform)plot.GetChild(1)).anchoredPosition);
+            var last = ((RectTransform)plot.GetChild(plot.childCount - 1)).anchoredPosition;
+            Assert.Equal(5 * (plot.childCount - 1), last.x);
+            Assert.Equal((float)View.Result[0] / 100, last.y, 3);
 
-            Do("press DebugPlot Clear");
+            Do("click OnOffBtn");
             Assert.Equal(0, plot.childCount);
         }
     }

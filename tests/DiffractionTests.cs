@@ -179,7 +179,7 @@ namespace Tests
 
             Do("click OnOffBtn", "wait 0.6", "mouse ExperimentGrayImage 0 0");
             Assert.Equal(1, Get<Image>("Light2").fillAmount);
-            Assert.Equal("632.8nm-50cm-900um-900um", Sprite("ExperimentGrayImage"));
+            Assert.Equal("632.8nm-50cm-900um-900um-tiff", Sprite("ExperimentGrayImage"));
             Assert.Equal("0.00", Text("PickerXText"));
             Assert.Equal("5.50", Text("PickerValueText"));
 

@@ -38,10 +38,8 @@ namespace Tests
             nano.set_material_properties_2(78, 0.4, 14.2e-6);
 
             Assert.Equal(0, nano.update_new_two_layers(80000, 300)[0], 12);
-            var warm = nano.update_new_two_layers(80000, 301);
-            var hot = nano.update_new_two_layers(80000, 305);
-            Assert.True(warm[0] > 0);
-            Assert.Equal(5 * warm[0], hot[0], 6);
+            // A circular arc: curvature times x^2 / 2.
+            Assert.Equal(799.2, nano.update_new_two_layers(100000, 310)[0], 0.1);
         }
 
         [Fact]
@@ -54,21 +52,30 @@ namespace Tests
             Assert.Equal(0, nano.update_with_position_and_uniformly_distributed_load(80000, 300, 0.7, 0, 0)[0]);
             var light = nano.update_with_position_and_uniformly_distributed_load(80000, 300, 0.7, 100, 1.0)[0];
             var heavy = nano.update_with_position_and_uniformly_distributed_load(80000, 300, 0.7, 100, 2.0)[0];
-            Assert.True(light < 0);
+            // The transformed section with layer 1 as the reference gives EI = 8.037e12.
+            Assert.Equal(-57039.2, light, 0.1);
             Assert.Equal(2 * light, heavy, 6);
-            Assert.Equal(2, nano.update_with_position_and_temperature(80000, 310).Length);
         }
 
         [Fact]
-        public void A_single_layer_under_a_distributed_load_bends_more_toward_the_free_end()
+        public void Two_layers_bend_with_the_temperature_at_the_position()
+        {
+            var nano = new NanoBeamInterface();
+
+            var warm = nano.update_with_position_and_temperature(100000, 310)[0];
+            Assert.Equal(-1034.7, warm, 0.1);
+            Assert.Equal(2 * warm, nano.update_with_position_and_temperature(100000, 320)[0], 6);
+        }
+
+        [Fact]
+        public void A_single_layer_under_a_distributed_load_bends_as_a_cantilever()
         {
             var nano = new NanoBeamInterface();
             nano.set_material_3(280, 0.3, 0.8e-6);
 
-            var mid = nano.single_distributed_load(50000.0);
-            var end = nano.single_distributed_load(100000.0);
-            Assert.True(double.IsFinite(end[0]) && end[0] != 0);
-            Assert.True(Math.Abs(end[0]) > Math.Abs(mid[0]));
+            // q x^2 (6l^2 - 4lx + x^2) / (24 EI), with its tip value -q l^4 / (8 EI).
+            Assert.Equal(357.8, nano.single_distributed_load(10000.0)[0], 0.1);
+            Assert.Equal(19132.7, nano.single_distributed_load(100000.0)[0], 0.1);
         }
     }
 }

@@ -73,22 +73,28 @@ namespace nano_beam_core
 
 
             // Neutral-axis height measured from the bottom of layer 1, with layer 2 weighted by
-            // E1/E2.
-            double y2 = ((t1 / 2) * t1 + (t1 + t2 / 2) * (E1 / E2) * t2)
-                / (t1 + E1 / E2 * t2);
-            double a = alpha_2 * t1 * t1 * t1 / 12 + alpha_2 * t2 * t2 * t2 / 12
+            // E2/E1 (the transformed section, layer 1 the reference).
+            double y2 = ((t1 / 2) * t1 + (t1 + t2 / 2) * (E2 / E1) * t2)
+                / (t1 + E2 / E1 * t2);
+            double a = alpha_2 * t1 * t1 * t1 / 12 + alpha_2 * (E2 / E1) * t2 * t2 * t2 / 12
                 + (alpha_2 * t1 * (t1 / 2 - y2) * (t1 / 2 - y2)
-                + alpha_2 * (E1 / E2) * t2 * (t1 + t2 / 2 - y2) * (t1 + t2 / 2 - y2)
+                + alpha_2 * (E2 / E1) * t2 * (t1 + t2 / 2 - y2) * (t1 + t2 / 2 - y2)
                 );
             // Kept public so callers can read the stiffness after calculateWithPosition.
-            EI_star = a * 280;
+            EI_star = a * E1;
             double y = uniform_distributed_load * (L*L) / (24*EI_star) * (6 * alpha_1 * alpha_1 - 4 * alpha_1 * L + L * L);
 
             // 57.2957795 is 180/π, so this logs an angle in degrees.
             UnityEngine.Debug.Log(uniform_distributed_load * L / (6 * EI_star) * (3 * alpha_1 * alpha_1 - 3 * alpha_1 * L + L * L) * 57.2957795);
             UnityEngine.Debug.Log("----------------------------------------");
 
-            Deflection = y;
+            // The thermal bending at the position, by formula 27 as calculate() uses it.
+            double m = t1 / t2;
+            double n = E1 / E2;
+            double thermal = 3 * L * L * (alpha_s - alpha_g) * delta_T_ * (1 + m) * (1 + m) / (t1 + t2)
+                / (3 * (1 + m) * (1 + m) + (1 + n * m) * (m * m + 1 / (n * m)));
+
+            Deflection = y + thermal;
             calculateCurvatureFromDeflection(L);
         }
     }

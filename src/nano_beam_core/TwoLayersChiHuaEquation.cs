@@ -79,9 +79,9 @@ namespace nano_beam_core
             // 自由端挠度
             double R = 1 / fai;
             theta_ = position / R;
-            // The result equals position² times fai. For example, fai 0.5 at position 2 gives
-            // theta 1 and deflection 2.
-            double E = position * theta_;
+            // A circular arc: position² times fai over 2. For example, fai 0.5 at position 2 gives
+            // theta 1 and deflection 1.
+            double E = position * theta_ / 2;
 
             // 形变、长度位置影响
             _ = theta_;

@@ -35,9 +35,9 @@ namespace nano_beam_core
 
             double E = beam_.BendingStiffness;
             double a = x * x * x * x;
-            // This simplifies to -2x^4 - 4l^3x, which is 0 at the fixed end. With l = 1 and x = 1
-            // it is -6, so d = -load/(8E).
-            double b = a - 4 * l * l * l * x - 3 * a;
+            // -2 (x^4 - 4lx^3 + 6l^2x^2), a cantilever's uniform-load curve: 0 with zero slope at
+            // the fixed end. With l = 1 and x = 1 it is -6, so d = -load/(8E).
+            double b = -2 * (a - 4 * l * x * x * x + 6 * l * l * x * x);
            
             double c = load_ / (48 * E);
 

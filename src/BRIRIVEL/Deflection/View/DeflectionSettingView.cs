@@ -99,13 +99,14 @@ namespace BRIRIVEL.Deflection.View
         }
 
         /// <summary>
-        /// Only types 1 to 3 write values back. Type 0 writes nothing, yet the delegate is still
-        /// notified and the panel still closes.
+        /// Types 0 and 1 write back the b/h/l layout, types 2 and 3 their own; the delegate is then
+        /// notified and the panel closes.
         /// </summary>
         public void HandleBtnClick()
         {
             switch(DeflectionDefaultManager.Instance.GetDeflectionType())
             {
+                case 0:
                 case 1:
                     HandleABtnClick();
                     break;

@@ -179,6 +179,7 @@ namespace BRIRIVEL.Deflection.View
 
             DebugDText.text = string.Format("彎曲量 (e3nm) : {0}", Result[0] / 1000);
             DebugAText.text = string.Format("彎曲角度 : {0}", m_BeamAngle);
+            DebugView.AddDot((float)(Result[0] / 1000));
         }
 
         #region Interactable Item Delegate
@@ -211,6 +212,7 @@ namespace BRIRIVEL.Deflection.View
         private void HandleExperimentIsOn(bool isOn)
         {
             m_IsOn = isOn;
+            DebugView.Clear();
             UpdateLaser();
             HandleDeltaReset();
         }
@@ -292,7 +294,8 @@ namespace BRIRIVEL.Deflection.View
             var lengthenX = (disY - my) / slope + mx;
 
             m_BeamPoint = Mathf.Abs(lengthenX);
-            DebugPText.text = string.Format("雷射反射點 (e3nm) : {0}", (lengthenX * -1000));
+            // On the model's scale: the model gets m_BeamPoint * 100 * 1000 nm.
+            DebugPText.text = string.Format("雷射反射點 (e3nm) : {0}", (lengthenX * -100));
 
             // The ray only counts as hitting the beam when it lands left of the origin and between
             // the front and end limits of the beam length; otherwise it continues past and no spot

@@ -149,7 +149,7 @@ namespace BRIRIVEL.Diffraction0.Controller
 
                 if (sp2 == null)
                 {
-                    sp2 = m_PrepareController.GetResult("632.8nm-50cm-900um-900um");
+                    sp2 = m_PrepareController.GetResult("632.8nm-50cm-900um-900um-tiff");
                 }
 
                 m_View.UpdateExperimentImage(sp, sp2);
