@@ -17,12 +17,12 @@ namespace UnityEngine.AddressableAssets
 
     public static class Addressables
     {
-        public static string CatalogPath = Path.Combine(AppContext.BaseDirectory, "catalog.txt");
+        private static readonly string CatalogPath = Path.Combine(AppContext.BaseDirectory, "catalog.txt");
 
         /// <summary>
         /// How many sprites a running load hands on in one frame.
         /// </summary>
-        public static int SpritesPerFrame = 50;
+        private const int SpritesPerFrame = 50;
 
         private static readonly Texture2D s_Blank = new Texture2D(8, 8, Color.white);
         private static Dictionary<string, List<string>> s_Labels;

@@ -11,11 +11,11 @@ namespace UnityEngine
 {
     public static class EngineHost
     {
-        public const float FIXED_DELTA_TIME = 0.02f;
+        internal const float FIXED_DELTA_TIME = 0.02f;
 
         private static readonly List<GameObject> s_Objects = new List<GameObject>();
         private static readonly HashSet<GameObject> s_Kept = new HashSet<GameObject>();
-        private static readonly List<Object> s_ToDestroy = new List<Object>();
+        private static readonly List<GameObject> s_ToDestroy = new List<GameObject>();
         private static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
         private static readonly HashSet<(Collider2D, Collider2D)> s_Contacts = new HashSet<(Collider2D, Collider2D)>();
         private static float s_FixedTime;
@@ -106,8 +106,9 @@ namespace UnityEngine
             }
         }
 
-        public static void Frame(float deltaTime = FIXED_DELTA_TIME)
+        public static void Frame()
         {
+            const float deltaTime = FIXED_DELTA_TIME;
             foreach (var mb in ActiveBehaviours().ToArray())
             {
                 if (!mb.m_Started && mb.gameObject.activeInHierarchy)
@@ -199,17 +200,10 @@ namespace UnityEngine
             EventSystem.current.currentSelectedGameObject = null;
         }
 
-        internal static void DestroyLater(Object o) => s_ToDestroy.Add(o);
+        internal static void DestroyLater(GameObject go) => s_ToDestroy.Add(go);
 
-        private static void DestroyNow(Object o)
+        private static void DestroyNow(GameObject go)
         {
-            if (o is Component c && !(c is Transform))
-            {
-                c.m_Destroyed = true;
-                c.gameObject.m_Components.Remove(c);
-                return;
-            }
-            var go = o as GameObject ?? ((Component)o).gameObject;
             if (go.m_Destroyed)
             {
                 return;

@@ -17,14 +17,11 @@ namespace UnityEngine
         public static Vector2 left => new Vector2(-1, 0);
         public static Vector2 right => new Vector2(1, 0);
 
-        public float magnitude => (float)Math.Sqrt(x * x + y * y);
-
-        public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
+        public static float Distance(Vector2 a, Vector2 b) => (float)Math.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y));
 
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-        public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
         public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
         public static bool operator ==(Vector2 a, Vector2 b) => a.x == b.x && a.y == b.y;
         public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
@@ -45,7 +42,7 @@ namespace UnityEngine
 
         public Vector3(float x, float y, float z = 0) { this.x = x; this.y = y; this.z = z; }
 
-        public static Vector3 zero => new Vector3(0, 0, 0);
+        internal static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 up => new Vector3(0, 1, 0);
         public static Vector3 down => new Vector3(0, -1, 0);
         public static Vector3 left => new Vector3(-1, 0, 0);
@@ -55,8 +52,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
         public static Vector3 operator *(float d, Vector3 a) => a * d;
-
-        public override string ToString() => string.Format("({0:F2}, {1:F2}, {2:F2})", x, y, z);
     }
 
     /// <summary>
@@ -64,8 +59,8 @@ namespace UnityEngine
     /// </summary>
     public struct Rect
     {
-        public float x;
-        public float y;
+        internal float x;
+        internal float y;
         public float width;
         public float height;
 
@@ -79,9 +74,9 @@ namespace UnityEngine
 
     public struct Color
     {
-        public float r;
-        public float g;
-        public float b;
+        internal float r;
+        internal float g;
+        internal float b;
         public float a;
 
         public Color(float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
@@ -123,6 +118,6 @@ namespace UnityEngine
         /// </summary>
         public static int Range(int min, int max) => s_Random.Next(min, max);
 
-        public static float Range(float min, float max) => min + (float)s_Random.NextDouble() * (max - min);
+        internal static float Range(float min, float max) => min + (float)s_Random.NextDouble() * (max - min);
     }
 }
