@@ -18,7 +18,6 @@ namespace UnityEngine
         private static readonly List<GameObject> s_ToDestroy = new List<GameObject>();
         private static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
         private static readonly HashSet<(Collider2D, Collider2D)> s_Contacts = new HashSet<(Collider2D, Collider2D)>();
-        private static float s_FixedTime;
 
         /// <summary>
         /// Every line Debug.Log has written since the last Reset.
@@ -108,7 +107,6 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            const float deltaTime = FIXED_DELTA_TIME;
             foreach (var mb in ActiveBehaviours().ToArray())
             {
                 if (!mb.m_Started && mb.gameObject.activeInHierarchy)
@@ -118,23 +116,17 @@ namespace UnityEngine
                 }
             }
 
-            s_FixedTime += deltaTime;
-            while (s_FixedTime >= FIXED_DELTA_TIME - 1e-5f)
+            // Every frame is one fixed step long, so each runs one FixedUpdate step.
+            foreach (var mb in ActiveBehaviours().ToArray())
             {
-                s_FixedTime -= FIXED_DELTA_TIME;
-                Time.deltaTime = FIXED_DELTA_TIME;
-                foreach (var mb in ActiveBehaviours().ToArray())
+                if (mb.m_Started)
                 {
-                    if (mb.m_Started)
-                    {
-                        mb.Call("FixedUpdate");
-                    }
+                    mb.Call("FixedUpdate");
                 }
-                CheckTriggers();
             }
+            CheckTriggers();
 
-            Time.time += deltaTime;
-            Time.deltaTime = deltaTime;
+            Time.time += FIXED_DELTA_TIME;
             foreach (var mb in ActiveBehaviours().ToArray())
             {
                 if (mb.m_Started && mb.gameObject.activeInHierarchy)
@@ -142,7 +134,7 @@ namespace UnityEngine
                     mb.Call("Update");
                 }
             }
-            DG.Tweening.DOTween.Step(deltaTime);
+            DG.Tweening.DOTween.Step(FIXED_DELTA_TIME);
             AddressableAssets.Addressables.Step();
 
             foreach (var o in s_ToDestroy.ToArray())
@@ -191,7 +183,6 @@ namespace UnityEngine
             s_Kept.Clear();
             s_ToDestroy.Clear();
             s_Contacts.Clear();
-            s_FixedTime = 0;
             Time.time = 0;
             Log.Clear();
             Input.Clear();

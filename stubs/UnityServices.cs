@@ -12,7 +12,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float time { get; internal set; }
-        public static float deltaTime { get; internal set; } = EngineHost.FIXED_DELTA_TIME;
+        public static float deltaTime => EngineHost.FIXED_DELTA_TIME;
     }
 
     public static class Screen
