@@ -170,9 +170,8 @@ public class DeflectionRecordLineView : MonoBehaviour, IDragHandler, IEndDragHan
 
     void UpdatePointIndex()
 	{
-        // Only an upper bound is checked, so a negative index reaches the list and throws; the
-        // catch below logs it and the marker stays where it was.
-        if (NowIndex < TotalIndex)
+        // An index outside the recorded samples leaves the marker where it was.
+        if (NowIndex >= 0 && NowIndex < TotalIndex)
         {
             try
 			{

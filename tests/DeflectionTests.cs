@@ -80,6 +80,10 @@ namespace Tests
             Assert.True(Vector2.Distance(new Vector2(35, 40.2f), Pos("Mirror")) < 1e-4);
             Assert.Equal(280.0f, Obj("MirrorRotate").transform.eulerAngles.z, 0.01f);
             Assert.Matches(@"^35,40\.(2|19999)\d*,80$", DeflectionDefaultManager.Instance.GetMirrorTransform());
+
+            // A drag that takes the mirror off screen snaps it back to its initial position.
+            Do("drag Mirror 2000 0");
+            Assert.Equal(Vector2.zero, Pos("Mirror"));
         }
 
         [Fact]

@@ -30,11 +30,11 @@ namespace nano_beam_core
 
         public void calculateCurvatureFromDeflection(double R)
         {
-            // Positions within 1e-6 of zero give zero curvature and leave the previous theta
-            // unchanged.
+            // Positions within 1e-6 of zero give zero curvature and zero theta.
             if (Math.Abs(R - 0) < 1e-6)
             {
                 curvature_ = 0;
+                theta_ = 0;
                 return;
             }
 

@@ -47,15 +47,16 @@ namespace nano_beam_core
             Func<double, double, double, double, double> single_part_1 = 
                 (Ei, mui, ti, hm) => Ei * ti * (2 * hm + ti) / (1 - mui);
             double part_1_2 = 0;
+            // hm is the thickness of the layers between the base layer and layer i.
+            double hm = 0;
 
             for (int i = 1; i != beams_.Length; ++i)
             {
                 double Ei = beams_[i].Material.ElasticModulus;
                 double mui = beams_[i].Material.PoissonRatio;
                 double ti = beams_[i].Thickness;
-                // hm is read from the previous layer's Length.
-                double hm = beams_[i-1].Length;
                 part_1_2 += single_part_1(Ei, mui, ti, hm);
+                hm += ti;
             }
             double result_1 = part_1_1 + part_1_2;
 

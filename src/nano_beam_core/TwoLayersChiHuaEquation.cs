@@ -51,6 +51,7 @@ namespace nano_beam_core
             double C = E1 * Im1 + E2 * Im2;
             double D = 0.5 * h;
             double fai = f / (A * B * C + D);
+            Curvature = fai;
         }
 
         // 实现计算位置为L的弯曲形变函数

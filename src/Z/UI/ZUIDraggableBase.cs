@@ -53,17 +53,14 @@ namespace Z.UI
             // 用屏幕变换修正
             Vector3 oldPos = TargetRect.anchoredPosition;
             Vector3 newPos = GetNewPosition(oldPos, diff);
+            //刷新
+            TargetRect.anchoredPosition = newPos;
             // 修正盘子，如果超出屏幕则直接结束拖拽
             if (!IsRectTransformInsideScreen(TargetRect))
             {
                 ResetPosition();
                 newPos = TargetRect.anchoredPosition;
                 m_ForceEndDrag = true;
-            }
-            else
-            {
-                //刷新
-                TargetRect.anchoredPosition = newPos;
             }
             // Advancing by the adjusted diff lets small moves accumulate. With Scale 10, moves of
             // 4 and 8 stay 0, then 12 steps by 10 and keeps 2.

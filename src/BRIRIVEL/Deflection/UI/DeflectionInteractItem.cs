@@ -97,8 +97,8 @@ namespace BRIRIVEL.Deflection.UI
             var vs = data.Split(',');
             TargetRect.SetAnchoredPosX(float.Parse(vs[0]));
             TargetRect.SetAnchoredPosY(float.Parse(vs[1]));
-            // The stored angle is negated on load and GetTransform writes it back unchanged, so
-            // reloading a saved value flips its sign each round trip.
+            // The stored angle is clockwise positive, as GetEulerAngleZ reads it, so it is negated
+            // on load and a saved value comes back unchanged.
             RotateRect.SetRotateZ(-float.Parse(vs[2]));
 
             // Loading is not reported to the delegate, so restoring a saved layout does not reset

@@ -51,6 +51,7 @@ namespace BRIRIVEL.Diffraction.View
 
         //private var
         private IDiffractionController m_DController;
+        private Sequence m_LightSequence;
 
         //public method
         public void Init(IDiffractionController c)
@@ -119,12 +120,13 @@ namespace BRIRIVEL.Diffraction.View
         {
             if (isOn)
             {
-                DOTween.Sequence()
+                m_LightSequence = DOTween.Sequence()
                     .Append(LightImage1.DOFillAmount(1, 0.3f))
                     .Append(LightImage2.DOFillAmount(1, 0.3f));
             }
             else
             {
+                m_LightSequence?.Kill();
                 LightImage1.fillAmount = 0;
                 LightImage2.fillAmount = 0;
             }

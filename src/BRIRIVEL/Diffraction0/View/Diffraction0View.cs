@@ -38,6 +38,7 @@ namespace BRIRIVEL.Diffraction0.View
 
         private IDiffraction0ViewDelegate m_Delegate;
         private IDiffractionController m_DController;
+        private Sequence m_LightSequence;
 
         //public method
         public void Init(IDiffraction0ViewDelegate d, IDiffractionController controller)
@@ -120,12 +121,13 @@ namespace BRIRIVEL.Diffraction0.View
             {
                 // The beam fills in two steps, 0.3 s each, first to the sample and then to the
                 // screen.
-                DOTween.Sequence()
+                m_LightSequence = DOTween.Sequence()
                     .Append(LightImage1.DOFillAmount(1, 0.3f))
                     .Append(LightImage2.DOFillAmount(1, 0.3f));
             }
             else
             {
+                m_LightSequence?.Kill();
                 LightImage1.fillAmount = 0;
                 LightImage2.fillAmount = 0;
             }
