@@ -35,7 +35,7 @@ namespace BRIRIVEL.Deflection.Controller{
 			// stored degree raised below for type C.
 			m_View.Init(this,d,v,m_Type);
 
-			switch((DeflectionType)m_Type){
+			switch(m_Type){
 			case DeflectionType.A:
 					break;
 			case DeflectionType.B:

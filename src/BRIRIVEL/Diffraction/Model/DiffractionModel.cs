@@ -51,7 +51,7 @@ namespace BRIRIVEL.Diffraction.Model
 
         public bool IsExperimentAvaliable()
         {
-            return (int)m_LaserType != (int)DiffractionLaserType.None;
+            return m_LaserType != DiffractionLaserType.None;
         }
 
         public void ToggleIsOn()

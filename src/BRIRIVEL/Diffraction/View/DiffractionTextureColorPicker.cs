@@ -201,8 +201,8 @@ namespace BRIRIVEL.Diffraction.View
             //目前顯示的image是轉換過的因此座標需要先轉換
             var trans = TransMousePosToImagePos(pos);
             var rect = TargetRect.rect;
-            int x = (int)Mathf.FloorToInt(trans.x);
-            int y = (int)Mathf.FloorToInt(trans.y);
+            int x = Mathf.FloorToInt(trans.x);
+            int y = Mathf.FloorToInt(trans.y);
 
             return new Vector2(x, y);
         }

@@ -135,7 +135,7 @@ namespace BRIRIVEL.Diffraction.View
         private void HandleLaserTypeChange(DiffractionLaserType t)
         {
             IsOnBtn.interactable
-                = (int)t != (int)DiffractionLaserType.None;
+                = t != DiffractionLaserType.None;
         }
 
         private void CreateLasers()

@@ -116,7 +116,7 @@ namespace BRIRIVEL.Diffraction0.Controller
 
         private void UpdateExperimentImage()
         {
-            if (!m_Model.IsOn || (int)m_Model.LaserType == (int)DiffractionLaserType.None)
+            if (!m_Model.IsOn || m_Model.LaserType == DiffractionLaserType.None)
             {
                 m_View.ResetExperimentImage();
             }

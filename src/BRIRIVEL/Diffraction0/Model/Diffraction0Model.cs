@@ -80,7 +80,7 @@ namespace BRIRIVEL.Diffraction0.Model
 
         public bool IsExperimentAvaliable()
         {
-            return (int)m_LaserType != (int)DiffractionLaserType.None;
+            return m_LaserType != DiffractionLaserType.None;
         }
 
         public void ToggleIsOn()

@@ -112,7 +112,7 @@ namespace BRIRIVEL.Diffraction0.View
         {
             // The on/off button stays disabled until a real laser is chosen.
             IsOnBtn.interactable
-                = (int)t != (int)DiffractionLaserType.None;
+                = t != DiffractionLaserType.None;
         }
 
         private void HandleExperimentIsOn(bool isOn)
