@@ -54,16 +54,13 @@ public class ZLinearEquation
     public Vector2 ProjectionPoint(Vector2 p)
     {
         float d = (a * p.x + b * p.y + c) / (a * a + b * b);
-        var result = new Vector2(p.x - a * d, p.y - b * d);
-
-        return result;
+        return new Vector2(p.x - a * d, p.y - b * d);
     }
 
     public Vector2 IntersectionPoint(ZLinearEquation l)
 	{
         // Parallel lines make the denominator zero and give infinite or NaN coordinates.
-        var result = new Vector2((b * l.c - c * l.b) / (a * l.b - b * l.a), (c * l.a - a * l.c) / (a * l.b - b * l.a));
-        return result;
+        return new Vector2((b * l.c - c * l.b) / (a * l.b - b * l.a), (c * l.a - a * l.c) / (a * l.b - b * l.a));
     }
 
     public override string ToString()

@@ -85,7 +85,6 @@ namespace nano_beam_core
             double E = position * theta_ / 2;
 
             // 形变、长度位置影响
-            _ = theta_;
             Deflection = E;
         }
 

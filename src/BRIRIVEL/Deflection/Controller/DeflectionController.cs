@@ -24,10 +24,8 @@ namespace BRIRIVEL.Deflection.Controller{
 		private DeflectionController(DeflectionView view){
 			m_Type = (DeflectionType)DeflectionDefaultManager.Instance.GetDeflectionType();
 
-			float v = 0f;
-			float d = 27f;
-			v = DeflectionDefaultManager.Instance.GetHeatValue();
-			d = DeflectionDefaultManager.Instance.GetHeatDegree();
+			float v = DeflectionDefaultManager.Instance.GetHeatValue();
+			float d = DeflectionDefaultManager.Instance.GetHeatDegree();
 			BRIRIVELDebug.Log(string.Format("Finish init and now degree is {0}",d),true);
 
 			m_View = view;

@@ -451,7 +451,7 @@ namespace BRIRIVEL.Deflection.View
             // value.
             var f = m_BeamForce * -1f;
             m_NanoBeamInterface.update_point_load(f);
-            SetForceController.UpdateForceText(m_BeamForce * 1f);
+            SetForceController.UpdateForceText(m_BeamForce);
         }
         #endregion
 

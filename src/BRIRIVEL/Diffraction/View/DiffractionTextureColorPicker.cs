@@ -200,7 +200,6 @@ namespace BRIRIVEL.Diffraction.View
         {
             //目前顯示的image是轉換過的因此座標需要先轉換
             var trans = TransMousePosToImagePos(pos);
-            var rect = TargetRect.rect;
             int x = Mathf.FloorToInt(trans.x);
             int y = Mathf.FloorToInt(trans.y);
 
