@@ -40,10 +40,10 @@ public class DiffractionLaserPosition : MonoBehaviour
 	{
         if (TAG_LASER.Equals(other.gameObject.tag))
         {
-            var go = other.GetComponent<DiffractionLaserItem>();
+            var laser = other.GetComponent<DiffractionLaserItem>();
             // Matched by laser type rather than by object, so a different item of the same type
             // leaving also unmounts the current one.
-            if (m_CurLaser != null && m_CurLaser.Type == go.Type)
+            if (m_CurLaser != null && m_CurLaser.Type == laser.Type)
 			{
                 m_CurLaser.LaserRect        = null;
 

@@ -64,8 +64,8 @@ namespace nano_beam_core
             // Thicknesses are scaled by 1e9 before the section terms below.
             double t1 = beam_1_.Thickness * 1000000000;
             double t2 = beam_2_.Thickness * 1000000000;
-            double alpha_1 = beam_1_.Length * 1000000000;
-            double alpha_2 = 35000;
+            double length = beam_1_.Length * 1000000000;
+            double width = 35000;
             double alpha_s = beam_1_.Material.ThermalExpansionCoefficient;
             double alpha_g = beam_2_.Material.ThermalExpansionCoefficient;
             double E1 = beam_1_.Material.ElasticModulus;
@@ -76,16 +76,16 @@ namespace nano_beam_core
             // E2/E1 (the transformed section, layer 1 the reference).
             double y2 = ((t1 / 2) * t1 + (t1 + t2 / 2) * (E2 / E1) * t2)
                 / (t1 + E2 / E1 * t2);
-            double a = alpha_2 * t1 * t1 * t1 / 12 + alpha_2 * (E2 / E1) * t2 * t2 * t2 / 12
-                + (alpha_2 * t1 * (t1 / 2 - y2) * (t1 / 2 - y2)
-                + alpha_2 * (E2 / E1) * t2 * (t1 + t2 / 2 - y2) * (t1 + t2 / 2 - y2)
+            double a = width * t1 * t1 * t1 / 12 + width * (E2 / E1) * t2 * t2 * t2 / 12
+                + (width * t1 * (t1 / 2 - y2) * (t1 / 2 - y2)
+                + width * (E2 / E1) * t2 * (t1 + t2 / 2 - y2) * (t1 + t2 / 2 - y2)
                 );
             // Kept public so callers can read the stiffness after calculateWithPosition.
             EI_star = a * E1;
-            double y = uniform_distributed_load * (L*L) / (24*EI_star) * (6 * alpha_1 * alpha_1 - 4 * alpha_1 * L + L * L);
+            double y = uniform_distributed_load * (L*L) / (24*EI_star) * (6 * length * length - 4 * length * L + L * L);
 
             // 57.2957795 is 180/π, so this logs an angle in degrees.
-            UnityEngine.Debug.Log(uniform_distributed_load * L / (6 * EI_star) * (3 * alpha_1 * alpha_1 - 3 * alpha_1 * L + L * L) * 57.2957795);
+            UnityEngine.Debug.Log(uniform_distributed_load * L / (6 * EI_star) * (3 * length * length - 3 * length * L + L * L) * 57.2957795);
             UnityEngine.Debug.Log("----------------------------------------");
 
             // The thermal bending at the position, by formula 27 as calculate() uses it.

@@ -82,10 +82,10 @@ namespace nano_beam_core
             theta_ = position / R;
             // A circular arc: position² times fai over 2. For example, fai 0.5 at position 2 gives
             // theta 1 and deflection 1.
-            double E = position * theta_ / 2;
+            double deflection = position * theta_ / 2;
 
             // 形变、长度位置影响
-            Deflection = E;
+            Deflection = deflection;
         }
 
         // 弧度值

@@ -378,12 +378,12 @@ namespace BRIRIVEL.Deflection.View
         {
             var d = DeflectionDefaultManager.Instance.GetDeflectionType();
             var ps = DeflectionDefaultManager.Instance.GetDeflectionParam().Split(' ');
-            var m_Width = 0.0;
-            var m_Depth = 0.0;
+            var elasticModulus1 = 0.0;
+            var poissonRatio1 = 0.0;
 
-            var l1 = 0.0;
-            var l2 = 0.0;
-            var load = 0.0;
+            var expansionCoefficient1 = 0.0;
+            var elasticModulus2 = 0.0;
+            var poissonRatio2 = 0.0;
 
             switch (d)
             {
@@ -391,34 +391,34 @@ namespace BRIRIVEL.Deflection.View
                     return;
                 case 0:
                 case 1:
-                    m_Width = double.Parse(ps[0]);
-                    m_Depth = double.Parse(ps[1]);
+                    elasticModulus1 = double.Parse(ps[0]);
+                    poissonRatio1 = double.Parse(ps[1]);
                     // The third field is scaled by 1e-6 before it reaches the model.
-                    l1 = Mathf.Pow(10, -6) * double.Parse(ps[2]);
-                    var ss1 = double.Parse(ps[3]);
-                    var ss2 = double.Parse(ps[4]);
-                    var ss3 = double.Parse(ps[5]);
-                    m_NanoBeamInterface.set_material_point_load(m_Width, m_Depth, l1, ss1, ss2, ss3);
+                    expansionCoefficient1 = Mathf.Pow(10, -6) * double.Parse(ps[2]);
+                    var width = double.Parse(ps[3]);
+                    var thickness = double.Parse(ps[4]);
+                    var length = double.Parse(ps[5]);
+                    m_NanoBeamInterface.set_material_point_load(elasticModulus1, poissonRatio1, expansionCoefficient1, width, thickness, length);
                     m_NanoBeamInterface.update_point_load(d - 1);
                     break;
                 case 2:
-                    m_Width = double.Parse(ps[0]);
-                    m_Depth = double.Parse(ps[1]);
-                    l1 = Mathf.Pow(10, -6) * double.Parse(ps[2]);
-                    l2 = double.Parse(ps[3]);
-                    load = double.Parse(ps[4]);
+                    elasticModulus1 = double.Parse(ps[0]);
+                    poissonRatio1 = double.Parse(ps[1]);
+                    expansionCoefficient1 = Mathf.Pow(10, -6) * double.Parse(ps[2]);
+                    elasticModulus2 = double.Parse(ps[3]);
+                    poissonRatio2 = double.Parse(ps[4]);
                     m_NanoBeamInterface.init_beam_properties();
-                    m_NanoBeamInterface.set_material_properties_1(m_Width, m_Depth, l1);
-                    m_NanoBeamInterface.set_material_properties_2(l2, load, Mathf.Pow(10, -6) * double.Parse(ps[5]));
+                    m_NanoBeamInterface.set_material_properties_1(elasticModulus1, poissonRatio1, expansionCoefficient1);
+                    m_NanoBeamInterface.set_material_properties_2(elasticModulus2, poissonRatio2, Mathf.Pow(10, -6) * double.Parse(ps[5]));
                     break;
                 case 3:
-                    m_Width = double.Parse(ps[0]);
-                    m_Depth = double.Parse(ps[1]);
-                    l1 = Mathf.Pow(10, -6) * double.Parse(ps[2]);
-                    l2 = double.Parse(ps[3]);
-                    load = double.Parse(ps[4]);
-                    m_NanoBeamInterface.set_material_1(m_Width, m_Depth, l1);
-                    m_NanoBeamInterface.set_material_2(l2, load, Mathf.Pow(10, -6) * double.Parse(ps[5]));
+                    elasticModulus1 = double.Parse(ps[0]);
+                    poissonRatio1 = double.Parse(ps[1]);
+                    expansionCoefficient1 = Mathf.Pow(10, -6) * double.Parse(ps[2]);
+                    elasticModulus2 = double.Parse(ps[3]);
+                    poissonRatio2 = double.Parse(ps[4]);
+                    m_NanoBeamInterface.set_material_1(elasticModulus1, poissonRatio1, expansionCoefficient1);
+                    m_NanoBeamInterface.set_material_2(elasticModulus2, poissonRatio2, Mathf.Pow(10, -6) * double.Parse(ps[5]));
                     m_SampleDensityArray[0] = double.Parse(ps[6]);
                     m_SampleDensityArray[1] = double.Parse(ps[7]);
                     m_SampleDensityArray[2] = double.Parse(ps[8]);
