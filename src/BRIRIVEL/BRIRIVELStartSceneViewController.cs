@@ -34,13 +34,13 @@ namespace BRIRIVEL
 
         public void HandleDiffraction0BtnClick()
         {
-            LoadScene("scene_diffraction-0");
+            LoadScene(BRIRIVELConst.SCENE_DIFFRACTION_0);
             Instance.ShareCanvas.SetActive(true);
         }
 
         public void HandleDiffractionBtnClick()
         {
-            LoadScene("scene_diffraction");
+            LoadScene(BRIRIVELConst.SCENE_DIFFRACTION);
             Instance.ShareCanvas.SetActive(true);
         }
 
@@ -53,28 +53,28 @@ namespace BRIRIVEL
             // The deflection type must be set before loading, since all four buttons load the same
             // scene and only this value tells them apart.
             DeflectionDefaultManager.Instance.UpdateDeflectionType(0);
-            LoadScene("scene_deflection-1b");
+            LoadScene(BRIRIVELConst.SCENE_DEFLECTION_1b);
             Instance.ShareCanvas.SetActive(true);
         }
 
         public void HandleDeflection1bBtnClick()
         {
             DeflectionDefaultManager.Instance.UpdateDeflectionType(1);
-            LoadScene("scene_deflection-1b");
+            LoadScene(BRIRIVELConst.SCENE_DEFLECTION_1b);
             Instance.ShareCanvas.SetActive(true);
         }
 
         public void HandleDeflection1cBtnClick()
         {
             DeflectionDefaultManager.Instance.UpdateDeflectionType(2);
-            LoadScene("scene_deflection-1b");
+            LoadScene(BRIRIVELConst.SCENE_DEFLECTION_1b);
             Instance.ShareCanvas.SetActive(true);
         }
 
         public void HandleDeflection1dBtnClick()
         {
             DeflectionDefaultManager.Instance.UpdateDeflectionType(3);
-            LoadScene("scene_deflection-1b");
+            LoadScene(BRIRIVELConst.SCENE_DEFLECTION_1b);
             Instance.ShareCanvas.SetActive(true);
         }
 
@@ -88,7 +88,7 @@ namespace BRIRIVEL
             BRIRIVELDebug.Log("Leave scene");
             BRIRIVELDebug.Log("--------------------------------------------------", false);
 
-            LoadScene("scene_start");
+            LoadScene(BRIRIVELConst.SCENE_START);
             Instance.ShareCanvas.SetActive(false);
         }
 
