@@ -36,8 +36,15 @@ namespace nano_beam_core
         public override void calculate()
         {
             double L = beam_1_.Length;
-            double t1 = beam_1_.Thickness;
-            double t2 = beam_2_.Thickness;
+            Deflection = thermal_deflection(L, beam_1_.Thickness, beam_2_.Thickness);
+            calculateCurvatureFromDeflection(L);
+        }
+
+        /// <summary>
+        /// The thermal bending at position L of layers t1 and t2 thick, in the units of L.
+        /// </summary>
+        private double thermal_deflection(double L, double t1, double t2)
+        {
             double alpha_1 = beam_1_.Material.ThermalExpansionCoefficient;
             double alpha_2 = beam_2_.Material.ThermalExpansionCoefficient;
             double E1 = beam_1_.Material.ElasticModulus;
@@ -55,8 +62,7 @@ namespace nano_beam_core
                 3 *(1+m) * (1+m) + (1 + n*m)*(m*m+1/(n*m));
             double deltar = nr / dr;
 
-            Deflection = deltar;
-            calculateCurvatureFromDeflection(L);
+            return deltar;
         }
 
         public override void calculateWithPosition(double L)
@@ -66,8 +72,6 @@ namespace nano_beam_core
             double t2 = beam_2_.Thickness * 1000000000;
             double length = beam_1_.Length * 1000000000;
             double width = 35000;
-            double alpha_s = beam_1_.Material.ThermalExpansionCoefficient;
-            double alpha_g = beam_2_.Material.ThermalExpansionCoefficient;
             double E1 = beam_1_.Material.ElasticModulus;
             double E2 = beam_2_.Material.ElasticModulus;
 
@@ -88,13 +92,8 @@ namespace nano_beam_core
             UnityEngine.Debug.Log(uniform_distributed_load * L / (6 * EI_star) * (3 * length * length - 3 * length * L + L * L) * 57.2957795);
             UnityEngine.Debug.Log("----------------------------------------");
 
-            // The thermal bending at the position, by formula 27 as calculate() uses it.
-            double m = t1 / t2;
-            double n = E1 / E2;
-            double thermal = 3 * L * L * (alpha_s - alpha_g) * delta_T_ * (1 + m) * (1 + m) / (t1 + t2)
-                / (3 * (1 + m) * (1 + m) + (1 + n * m) * (m * m + 1 / (n * m)));
-
-            Deflection = y + thermal;
+            // The thermal bending at the position adds to the load's.
+            Deflection = y + thermal_deflection(L, t1, t2);
             calculateCurvatureFromDeflection(L);
         }
     }
